@@ -182,10 +182,12 @@ public class FlyAbility : MoveAbility
 
         if (active)
         {
-            // While flying, the fly button is always hidden; the land button is not shown here
-            // either.
+            // While flying, the fly button is always hidden; the land button shows over ground.
             if (grounds.Count > 0)
+            {
+                landButton.SetActive(true);
                 flyButton.SetActive(false);
+            }
             else
             {
                 landButton.SetActive(false);
@@ -256,9 +258,8 @@ public class FlyAbility : MoveAbility
         {
             int actualLayerMask = 1 << col.gameObject.layer;
 
-            // The OR with layerMask is non-zero for any layer, so this branch always runs after
-            // the delay.
-            actualLayerMask = actualLayerMask | (int)layerMask;
+            // Only a layer in layerMask lands the flyer.
+            actualLayerMask = actualLayerMask & (int)layerMask;
 
             if (actualLayerMask != 0)
             {

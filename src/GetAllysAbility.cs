@@ -157,9 +157,8 @@ public class GetAllysAbility : ActiveAbility
 
             foreach (var c in activators)
             {
-                // The activators are registered as GameObjects, so this cast finds no AllyAbility
-                // and ally stays null.
-                AllyAbility anotherAlly = c as AllyAbility;
+                // The activators are registered as GameObjects, so the ally is taken from each one.
+                AllyAbility anotherAlly = ((GameObject)c).GetComponent<Animal>().GetAbility<AllyAbility>();
                 if (anotherAlly != null && !anotherAlly.isAlly)
                 {
                     ally = anotherAlly;

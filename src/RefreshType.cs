@@ -1,0 +1,5 @@
+public enum RefreshType
+{
+    EveryFrame,
+    TimedDelay
+}
