@@ -113,6 +113,9 @@ public class GetAllysAbility : ActiveAbility
 
                 Mission.Progress(TaskType.GetChildToAGroup, 1);
             }
+
+            // The recruit is no longer a candidate; another one still in range takes its place.
+            this.UncheckItem(ally.animal.gameObject);
         }
     }
 

@@ -20,7 +20,10 @@ public class GroupTests : SceneTest
         Build();
         var allys = Get<GetAllysAbility>();
         var bot = scene.bot.GetAbility<AllyAbility>();
+        var second = Object.Instantiate(scene.allyPrefab).GetComponent<Animal>().GetAbility<AllyAbility>();
+        Frames(1);
 
+        scene.Enter(second.animal.gameObject);
         scene.Enter(scene.bot.gameObject);
         allys.Act();
 
@@ -30,6 +33,10 @@ public class GroupTests : SceneTest
         Assert.Equal(1, PlayerPrefs.GetInt("alliesCount"));
         Assert.Equal(1, PlayerPrefs.GetInt("missionFindFemale"));
         Assert.Equal("You've got a new animal in your group!", LANRIDOR.GameManager.Instance.info);
+
+        // The other candidate still in range is taken next.
+        allys.Act();
+        Assert.True(second.isAlly);
         Assert.False(allys.active);
     }
 
