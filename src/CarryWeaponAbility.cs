@@ -25,7 +25,7 @@ public class CarryWeaponAbility : Ability
         {
             if (weapons[index] != null)
             {
-                var weapon = Instantiate(weapons[index]) as GameObject;
+                var weapon = Instantiate(weapons[index]);
 
                 weapon.transform.parent = hand;
                 weapon.transform.localPosition = Vector3.zero;

@@ -52,7 +52,7 @@ public class LayEggAbility : ActiveAbility
 
     public void LayEgg()
     {
-        var egg = (Instantiate(GamePrefabs.Instance.cockroachSimulatorItems.egg, transform.position, transform.rotation) as GameObject).GetComponent<CockroachEgg>();
+        var egg = Instantiate(GamePrefabs.Instance.cockroachSimulatorItems.egg, transform.position, transform.rotation).GetComponent<CockroachEgg>();
 
         // Egg size grows with level: level 0 spawns one cockroach, level 2 spawns three.
         egg.cockroachesToSpawn = level + 1;
