@@ -49,11 +49,10 @@ public class EatAbility : ActiveAbility
         {
             animal.animator.SetTrigger("eating");
 
-            float preProgress = food.progress;
             // Food.Eat may consume the food and clear it through Ate, so food is checked again
             // below.
-            float temp = food.Eat(this, eatSpeed * Time.deltaTime);
-            if (food != null && temp > 0)
+            float eaten = food.Eat(this, eatSpeed * Time.deltaTime);
+            if (food != null && eaten > 0)
             {
                 UIController.Instance.ShowProgress(buttonSprite, food.progress, 1, false);
 
@@ -61,7 +60,7 @@ public class EatAbility : ActiveAbility
                 {
                     // Integer Random.Range gives 25 to 49, scaled by the amount eaten and food
                     // size.
-                    float plusSatiety = Random.Range(25, 50) * temp * food.size;
+                    float plusSatiety = Random.Range(25, 50) * eaten * food.size;
                     satiety.Value += plusSatiety;
 
                     if (layEgg != null)
