@@ -13,7 +13,7 @@ public class LongJumpAbility : PassiveAbility
     Endurance endurance;
     FlightSpeedAbility speed;
     FlightDistanceAbility distance;
-    FatigueAbility fatique;
+    FatigueAbility fatigue;
     FlightVectorAbility vector;
 
     float jumpedTime;
@@ -34,7 +34,7 @@ public class LongJumpAbility : PassiveAbility
         endurance = this.GetAbility<Endurance>();
         speed = this.GetAbility<FlightSpeedAbility>();
         distance = this.GetAbility<FlightDistanceAbility>();
-        fatique = this.GetAbility<FatigueAbility>();
+        fatigue = this.GetAbility<FatigueAbility>();
         vector = this.GetAbility<FlightVectorAbility>();
     }
 
@@ -78,7 +78,7 @@ public class LongJumpAbility : PassiveAbility
     {
         if (this.active)
             JumpAct();
-        else if (endurance.Value >= fatique.currentFatigue * refreshTime)
+        else if (endurance.Value >= fatigue.currentFatigue * refreshTime)
         {
             // The angle is in degrees in the local Y/Z plane: 45 gives equal up and forward parts.
             Vector3 direction = new Vector3(0, Mathf.Sin(vector.currentVector * Mathf.Deg2Rad), Mathf.Cos(vector.currentVector * Mathf.Deg2Rad));
@@ -115,7 +115,7 @@ public class LongJumpAbility : PassiveAbility
             this.AddDeactivator(this);
 
         // Endurance drains at the same rate the launch check required.
-        endurance.Value -= fatique.currentFatigue * refreshTime;
+        endurance.Value -= fatigue.currentFatigue * refreshTime;
 
         if (endurance.Value <= 0)
         {
