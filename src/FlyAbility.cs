@@ -102,15 +102,12 @@ public class FlyAbility : MoveAbility
         // landing.
         currentFlySpeed = Mathf.Lerp(currentFlySpeed, flySpeed, Time.deltaTime * 4f);
 
-        Vector3 movementForward;
         Vector3 forward = animal.transform.forward.XZ();
-        movementForward = forward.normalized * currentFlySpeed * moveSpeed;
+        Vector3 movementForward = forward.normalized * currentFlySpeed * moveSpeed;
 
-        Vector3 movementVertical;
-        movementVertical = Vector3.up * move.moveDirection.y * flySpeed;
+        Vector3 movementVertical = Vector3.up * move.moveDirection.y * flySpeed;
 
-        Vector3 totalMovement;
-        totalMovement = (movementForward + movementVertical) * speedMultiplyer;
+        Vector3 totalMovement = (movementForward + movementVertical) * speedMultiplyer;
 
         // rotation
         animal.transform.eulerAngles += Vector3.up * move.moveDirection.x * rotateSpeed * refreshTime;
@@ -275,10 +272,6 @@ public class FlyAbility : MoveAbility
                 animal.transform.up = collisionPoint.normalized * -1;
 
                 Deactivate();
-            }
-            else
-            {
-                return;
             }
         }
     }
