@@ -1,5 +1,5 @@
 // The example: plays the engine's part for one short scene, presses the player's buttons as the UI
-// would, and prints what each job changed.
+// would, and prints what each ability changed.
 using UnityEngine;
 
 Random.InitState(1);
